@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GraspEff : MonoBehaviour
+{
+    public Gradient colorChange = new Gradient();
+    public bool inUse;
+}
