@@ -23,6 +23,7 @@ public class RopePage : MonoBehaviour
     public Text RopeName;
     public Transform RopeNameTrans;
     Vector3 ropeNamePos;
+    Vector3 lockPos;
 
     public string[] ropeName;
 
@@ -85,6 +86,7 @@ public class RopePage : MonoBehaviour
 
 
         ropeNamePos = RopeNameTrans.position;
+        lockPos = Lock.transform.position;
     }
     // Update is called once per frame
     void Update()
@@ -182,7 +184,7 @@ public class RopePage : MonoBehaviour
     IEnumerator ClosePageAnim()
     {
         yield return new WaitForSeconds(.4f);
-        gameObject.SetActive(false);
+        if (!inDisplay) gameObject.SetActive(false);
     }
 
     #region UI操作
@@ -205,7 +207,7 @@ public class RopePage : MonoBehaviour
         L0.color = Vector4.zero; L1.color = Vector4.zero;
         Lock.SetActive(true);
         LockText.text = unlockHeight[inUseIndex].ToString();
-        Vector3 pos = Lock.transform.position;
+        Vector3 pos = lockPos;
         float t = 0;
         float duration = .4f;
         float r = 0;
@@ -465,6 +467,7 @@ public class RopePage : MonoBehaviour
 
     void HidePropertyTextImmdiately()
     {
+        keepRotate = true;
         LengthTextTrans.localScale = Vector3.zero;
         SpeedTextTrans.localScale = Vector3.zero;
         ForceTextTrans.localScale = Vector3.zero;

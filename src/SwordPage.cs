@@ -36,6 +36,7 @@ public class SwordPage : MonoBehaviour
     public Text SwordNameText;
     public Transform SwordNameTrans;
     Vector3 swordNamePos;
+    Vector3 lockPos;
     public Text SwordAdditionText;
     public Image SwordAdditionSign;
     public Color SwordAdditionSign_initColor;
@@ -96,6 +97,7 @@ public class SwordPage : MonoBehaviour
     {
         swordNum = swordObject.Count;
         swordNamePos = SwordNameTrans.position;
+        lockPos = Lock.transform.position;
     }
     private void Update()
     {
@@ -198,7 +200,7 @@ public class SwordPage : MonoBehaviour
         // The 0.4 s wait is longer than every hide animation (at most 0.3 s). Deactivating the
         // object also stops its coroutines, so a shorter wait would cut them off.
         yield return new WaitForSeconds(0.4f);
-        this.gameObject.SetActive(false);
+        if (!inDisplay) this.gameObject.SetActive(false);
     }
     /// <summary>
     /// 只存在+或-
@@ -241,7 +243,7 @@ public class SwordPage : MonoBehaviour
         L1.color = Vector4.zero;
         Lock.SetActive(true);
         LockText.text = unlockHeight[inUseIndex].ToString();
-        Vector3 pos = Lock.transform.position;
+        Vector3 pos = lockPos;
         float t = 0, duration = 0.4f;
         float r = 0;
         while (t < duration)
@@ -527,7 +529,8 @@ public class SwordPage : MonoBehaviour
     }
     void HidePropertyTextImmdiately()
     {
-        // Only the scale is zeroed here. The objects stay active, and keepRotate is unchanged.
+        // Only the scale is zeroed here and the text counts as hidden again. The objects stay active.
+        keepRotate = true;
         cutExcludeTextTrans.localScale = Vector3.zero;
         cutForceTextTrans.localScale = Vector3.zero;
         cutLossTextTrans.localScale = Vector3.zero;

@@ -141,8 +141,11 @@ public class UnderWorldPage : MonoBehaviour
         }
         UnderWallCanvas.SetActive(false);
     }
+    bool inStart = false;
     public void StartGame()
     {
+        if (inStart) return;
+        inStart = true;
         StartCoroutine(StartBtnAnim());
     }
     int x = 10000;

@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 using UnityEngine.UI;
 
 
-public class SaveClass : UnityEngine.MonoBehaviour
+public class SaveClass
 {
     public int num;
     public string word;

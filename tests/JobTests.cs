@@ -75,9 +75,10 @@ public class JobTests
         string folder = Play.Folder(new PlayerData { HeightRecord = 60 });
         List<Dictionary<string, string>> shows = Play.Shows(Play.Run(folder,
             "wait 0.1", "SwordPage.ShowSwordPage", "wait 1", "SwordPage.TurnRight", "wait 1", "show",
-            "SwordPage.TurnRight", "wait 1", "show", "SwordPage.HideSwordPage", "wait 1", "show"));
+            "SwordPage.TurnRight", "wait 1", "show", "SwordPage.HideSwordPage", "wait 0.2", "SwordPage.ShowSwordPage", "wait 1", "show",
+            "SwordPage.HideSwordPage", "wait 1", "show"));
 
-        Dictionary<string, string> ember = shows[0], frost = shows[1], closed = shows[2];
+        Dictionary<string, string> ember = shows[0], frost = shows[1], reopened = shows[2], closed = shows[3];
         Assert.Contains("color (1.00, 0.40, 0.10, 1.00) fill 1.00 sprite Ember", ember["SwordPage/SwordMain"]);
         Assert.Contains("text \"Ember\"", ember["SwordPage/SwordNameText"]);
         Assert.Contains("text \"Burns what it cuts\" color (1.00, 1.00, 1.00, 1.00)", ember["SwordPage/SwordAdditionText"]);
@@ -88,6 +89,7 @@ public class JobTests
 
         Assert.Contains("text \"Frost\"", frost["SwordPage/SwordNameText"]);
         Assert.Contains("text \"100\"", frost["SwordPage/Lock/LockText"]);
+        Assert.Contains("text \"Ember\"", reopened["SwordPage/SwordNameText"]);
 
         Assert.False(closed.ContainsKey("SwordPage"));
         Assert.True(closed.ContainsKey("Player/Ember"));
@@ -117,7 +119,8 @@ public class JobTests
         string folder = Play.Folder(new PlayerData { HeightRecord = 60 });
         List<Dictionary<string, string>> shows = Play.Shows(Play.Run(folder,
             "wait 0.1", "RopePage.ShowRopePage", "wait 1", "show", "RopePage.TurnRight", "wait 1", "show",
-            "RopePage.TurnRight", "wait 1", "show", "RopePage.HideRopePage", "wait 1", "show"));
+            "RopePage.TurnRight", "wait 1", "show", "RopePage.HideRopePage", "wait 0.2", "RopePage.ShowRopePage", "wait 1", "show",
+            "RopePage.HideRopePage", "wait 1", "show"));
 
         Dictionary<string, string> hemp = shows[0], chain = shows[1], vine = shows[2];
         Assert.Contains("text \"Hemp\"", hemp["RopePage/RopeName"]);
@@ -133,8 +136,9 @@ public class JobTests
 
         Assert.Contains("text \"Vine\"", vine["RopePage/RopeName"]);
         Assert.Contains("text \"100\"", vine["RopePage/Lock/LockText"]);
+        Assert.Contains("text \"Chain\"", shows[3]["RopePage/RopeName"]);
 
-        Assert.False(shows[3].ContainsKey("RopePage"));
+        Assert.False(shows[4].ContainsKey("RopePage"));
         Assert.Equal(1, Play.Saved(folder).RopeIndex);
     }
 
