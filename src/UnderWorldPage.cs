@@ -148,7 +148,7 @@ public class UnderWorldPage : MonoBehaviour
         inStart = true;
         StartCoroutine(StartBtnAnim());
     }
-    int x = 10000;
+    int guardFrames = 10000;
     IEnumerator TranslateCameraLight()
     {
         Canvas_Game.SetActive(true);
@@ -166,8 +166,8 @@ public class UnderWorldPage : MonoBehaviour
             LightTrans.eulerAngles = Vector3.Lerp(lightAngleUW, lightAngleGP, r);
             // After 10000 frames in total, the coroutine exits without enabling GameControl or
             // setting GameStart.
-            x--; //跳出保护 不跳会错
-            if (x < 0) yield break;
+            guardFrames--; //跳出保护 不跳会错
+            if (guardFrames < 0) yield break;
         }
         CameraTrans.eulerAngles = cameraAngleGP;
         LightTrans.eulerAngles = lightAngleGP;
