@@ -317,7 +317,7 @@ public class SwordPage : MonoBehaviour
         SwordMain.color = c;
         SwordMain.sprite = swordSprite[inUseIndex];
         // The shadow uses the sword's own tint at a fixed lower alpha.
-        c.a = 0.29411766f;
+        c.a = 75 / 255f;
         SwordShadow.color = c;
         SwordShadow.sprite = swordSprite[inUseIndex];
         float t = 0, duration = 0.3f;
